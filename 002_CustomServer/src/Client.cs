@@ -14,7 +14,7 @@ namespace CustomServer
 		private const byte ARGUMENTS_PARAMETER = 202;
 
 		private bool isConnected;
-		private string[] connectParams = new string[]{"192.168.88.39:4530","Master"};	
+		private string[] connectParams = new string[]{Environment.GetEnvironmentVariable("CUSTOM_SERVER_ADDRESS") ?? "192.168.88.39:4530","Master"};	
 		private PhotonPeer peer;
 		private string id = string.Empty;
 		
@@ -29,6 +29,8 @@ namespace CustomServer
 		}
 
 		public bool IsConnected { get { return isConnected; } }
+
+		public event Action<string> ResponseReceived;
 
 		public void Connect()
 		{
@@ -71,6 +73,7 @@ namespace CustomServer
 					case CUSTOM_OPERATION:
 					{
 						string data = GetResponseArgs((Dictionary<byte, object>) operationResponse.Parameters);
+						if(ResponseReceived != null) ResponseReceived(data);
 					} break;
 				}
 			}
