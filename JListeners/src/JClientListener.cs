@@ -21,17 +21,17 @@ public class JClientListener : UnityEngine.MonoBehaviour
 	
 	public virtual void OnClientConnect(ORTCPEventParams eventParams)
 	{
-		UnityEngine.MonoBehaviour.print((object) Boo.Lang.Runtime.RuntimeServices.op_Addition("Client connected: ", (object) eventParams));
+		UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("Client connected: ", eventParams));
 	}
 	
 	public virtual void OnClientDisconnect(ORTCPEventParams eventParams)
 	{
-		UnityEngine.MonoBehaviour.print((object) Boo.Lang.Runtime.RuntimeServices.op_Addition("Client disconnected: ", (object) eventParams));
+		UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("Client disconnected: ", eventParams));
 	}
 	
 	public virtual void OnClientConnectionRefused(ORTCPEventParams eventParams)
 	{
-		UnityEngine.MonoBehaviour.print((object) Boo.Lang.Runtime.RuntimeServices.op_Addition("Client connection refused: ", (object) eventParams));
+		UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("Client connection refused: ", eventParams));
 	}
 	
 	/// <summary>
@@ -40,19 +40,19 @@ public class JClientListener : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void OnDataReceived(ORTCPEventParams eventParams)
 	{
-		if ((eventParams.client.socketType == ORTCPSocketType.String)) 
+		if (eventParams.client.socketType == ORTCPSocketType.String) 
 		{
-			UnityEngine.MonoBehaviour.print((object) Boo.Lang.Runtime.RuntimeServices.op_Addition("Data received: ", (object) eventParams));
+			UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("Data received: ", eventParams));
 		}
 		else
 		{
-			if ((eventParams.client.socketType == ORTCPSocketType.Bytes)) 
+			if (eventParams.client.socketType == ORTCPSocketType.Bytes) 
 			{
 				// ORSocketPacket
 				var packet = eventParams.packet;
 				// The header uses bytesCount rather than the array's length, so the printed length
 				// follows what the packet reports, not the size of the bytes array.
-				UnityEngine.MonoBehaviour.print((object) Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Bytes Received (Length = ", (object) packet.bytesCount), "): "), (object) packet.bytes));
+				UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Bytes Received (Length = ", packet.bytesCount), "): "), packet.bytes));
 			}
 		}
 	}

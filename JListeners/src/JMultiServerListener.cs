@@ -21,12 +21,12 @@ public class JMultiServerListener : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void OnServerConnect(ORTCPEventParams eventParams)
 	{
-		UnityEngine.MonoBehaviour.print((object) Boo.Lang.Runtime.RuntimeServices.op_Addition("Server connected: ", (object) eventParams.clientID));
+		UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("Server connected: ", eventParams.clientID));
 	}
 	
 	public virtual void OnServerDisconnect(ORTCPEventParams eventParams)
 	{
-		UnityEngine.MonoBehaviour.print((object) Boo.Lang.Runtime.RuntimeServices.op_Addition("Server disconnected: ", (object) eventParams.clientID));
+		UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("Server disconnected: ", eventParams.clientID));
 	}
 	
 	/// <summary>
@@ -35,17 +35,17 @@ public class JMultiServerListener : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void OnDataReceived(ORTCPEventParams eventParams)
 	{
-		if ((eventParams.client.socketType == ORTCPSocketType.String)) 
+		if (eventParams.client.socketType == ORTCPSocketType.String) 
 		{
 			// The client ID is printed before the message so lines from several connected clients
 			// can be told apart.
-			UnityEngine.MonoBehaviour.print((object) Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Data Received: ", (object) eventParams.clientID), " -> "), eventParams.message));
+			UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Data Received: ", eventParams.clientID), " -> "), eventParams.message));
 		}
 		else
 		{
 			// ORSocketPacket
 			var packet = eventParams.packet;
-			UnityEngine.MonoBehaviour.print((object) Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Bytes Received (Length = ", (object) packet.bytesCount), "): "), (object) packet.bytes));
+			UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Bytes Received (Length = ", packet.bytesCount), "): "), packet.bytes));
 		}
 	}
 
