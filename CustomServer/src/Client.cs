@@ -135,9 +135,9 @@ namespace CustomServer
 			// Every part, the last too, ends with a pipe: "move" with {"3","4"} gives "move|3|4|",
 			// which splits back the same way.
 			string args = string.Format("{0}|", parameters[ACTION_PARAMETER]);
-			string[] tmp = (string[])parameters[ARGUMENTS_PARAMETER];
+			string[] arguments = (string[])parameters[ARGUMENTS_PARAMETER];
 
-			foreach (var item in tmp)
+			foreach (var item in arguments)
 			{
 				args += string.Format("{0}|", item);
 			}
